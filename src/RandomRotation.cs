@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class RandomRotation : MonoBehaviour
+{
+	public Transform[] TreeList;
+
+	private Vector3 StartPos;
+
+	private void Awake()
+	{
+		StartPos = base.transform.localPosition;
+		TreeList = ((Component)base.transform).GetComponentsInChildren<Transform>();
+		Rot();
+	}
+
+	public void Rot()
+	{
+		// Index 0 of GetComponentsInChildren is this transform itself, so only children are
+		// toggled and one is picked.
+		for (int i = 1; i < TreeList.Length; i++)
+		{
+			((Component)TreeList[i]).gameObject.SetActive(false);
+		}
+		((Component)TreeList[Random.Range(1, TreeList.Length)]).gameObject.SetActive(true);
+		base.transform.eulerAngles = new Vector3(base.transform.eulerAngles.x, Random.Range(0, 360), base.transform.eulerAngles.z);
+		// The int Range excludes its maximum, so offsets are only -1 or 0.
+		base.transform.localPosition = new Vector3(StartPos.x + (float)Random.Range(-1, 1), StartPos.y, StartPos.z + (float)Random.Range(-1, 1));
+	}
+}
