@@ -230,6 +230,7 @@ public class GameTests
 		Assert.False(GM.PauseGame);
 		GM.UI_LevelFailed.SetActive(true);
 		Program.Do("pause");
+		Assert.False(GM.PauseGame);
 		Program.Do("esc");
 		Assert.False(GM.PauseGame);
 		foreach (string menu in new[] { "menu", "levels", "skins", "inventories" })
@@ -339,15 +340,20 @@ public class GameTests
 		waiting.enabled = true;
 		Program.Frames(0.1f);
 		Assert.Equal(35f, waiting.transform.eulerAngles.z, 2);
+		Transform houseAd = GM.UI_MainMenu.transform.Find("HouseAd");
 		float scaler = 0f;
-		float houseAd = 0f;
+		float houseAdMax = 0f;
+		float houseAdStep = 0f;
 		for (int i = 0; i < 80; i++)
 		{
+			float before = houseAd.localScale.x;
 			SceneManager.RunFrame();
 			scaler = System.Math.Max(scaler, GM.NewSkinsTextObject.transform.localScale.x);
-			houseAd = System.Math.Max(houseAd, GM.UI_MainMenu.transform.Find("HouseAd").localScale.x);
+			houseAdMax = System.Math.Max(houseAdMax, houseAd.localScale.x);
+			houseAdStep = System.Math.Max(houseAdStep, System.Math.Abs(houseAd.localScale.x - before));
 		}
-		Assert.Equal((1.2f, 1.1f), (System.MathF.Round(scaler, 1), System.MathF.Round(houseAd, 1)));
+		Assert.Equal((1.2f, 1.1f), (System.MathF.Round(scaler, 1), System.MathF.Round(houseAdMax, 1)));
+		Assert.InRange(houseAdStep, 0.001f, 0.005f);
 		RandomRotation trees = Object.FindObjectOfType<RandomRotation>();
 		Assert.Equal(1, trees.TreeList.Skip(1).Count((Transform t) => t.gameObject.activeSelf));
 		Assert.Contains(trees.transform.localPosition.x, new[] { -1f, 0f });
