@@ -225,7 +225,7 @@ public class GameTests
 	{
 		Program.Do("play");
 		Assert.StartsWith("screen: UI_PauseMenu", Program.Do("pause"));
-		Assert.True(GM.PauseGame);
+		Assert.True(GM.PauseGame && Count("Ad: banner hidden") == 1);
 		Assert.StartsWith("screen: UI_InGame", Program.Do("esc"));
 		Assert.False(GM.PauseGame);
 		GM.UI_LevelFailed.SetActive(true);
