@@ -13,11 +13,13 @@ public static class Program
 	{
 		Scenes.Register();
 		SceneManager.LoadScene(0);
+		GameManager GM;
 		do
 		{
 			Frames(1f);
+			GM = UnityEngine.Object.FindObjectOfType<GameManager>();
 		}
-		while (!(bool)UnityEngine.Object.FindObjectOfType<GameManager>() || !UnityEngine.Object.FindObjectOfType<GameManager>().PauseGame);
+		while (!(bool)GM || !GM.PauseGame);
 		Console.WriteLine(Screen());
 		Console.WriteLine(Commands);
 		string line;
