@@ -44,7 +44,7 @@ public static class Program
 		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		try
 		{
-			int n = (words.Length > 1) ? int.Parse(words[1]) : 0;
+			int n = (words.Length > 1) ? (int)float.Parse(words[1], CultureInfo.InvariantCulture) : 0;
 			switch (words[0])
 			{
 			case "play": GM.StartGame(false); break;

@@ -112,8 +112,8 @@ public class GameManager : MonoBehaviour
 			}
 		}
 		GameTimer += Time.deltaTime;
-		// TutorialTimer at 1 or more means the tutorial is running; after about 3 seconds from 1
-		// it closes the tutorial and resets to 0.
+		// TutorialTimer at 1 or more means the tutorial is running; every 3 seconds from 1 it turns
+		// to the next page, and after the third it closes the tutorial and resets to 0.
 		if (TutorialTimer >= 1f)
 		{
 			TutorialTimer += Time.deltaTime;
@@ -121,16 +121,14 @@ public class GameManager : MonoBehaviour
 			{
 				return;
 			}
-			tutorialint++;
 			NextTutorial();
+			tutorialint++;
 			TutorialTimer = 1f;
-			if (tutorialint >= 2)
+			if (tutorialint > 2)
 			{
 				TutorialTimer = 0f;
 				UI_Tutorial.SetActive(false);
 			}
-			TutorialTimer = 0f;
-			UI_Tutorial.SetActive(false);
 		}
 	}
 

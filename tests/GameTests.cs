@@ -83,7 +83,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void TutorialStepsForTheMatchingTutorialintAndClosesAfterThreeSeconds()
+	public void TutorialStepsForTheMatchingTutorialintAndTurnsAPageEveryThreeSeconds()
 	{
 		Program.Do("play");
 		GM.NextTutorial();
@@ -97,8 +97,11 @@ public class GameTests
 		GM.NextTutorial();
 		Assert.False(GM.UI_Tutorial.activeSelf);
 		Program.Do("play");
-		Assert.True(GM.UI_Tutorial.activeSelf);
-		Program.Frames(2.5f);
+		foreach (GameObject page in new[] { GM.UI_Tut_1, GM.UI_Tut_2, GM.UI_Tut_3 })
+		{
+			Assert.True(GM.UI_Tutorial.activeSelf && page.activeSelf);
+			Program.Frames(3f);
+		}
 		Assert.False(GM.UI_Tutorial.activeSelf);
 	}
 
@@ -137,6 +140,7 @@ public class GameTests
 	public void FinishedOrderUnlocksTheNextLevelAndShowsTheSmoothie()
 	{
 		Program.Do("play");
+		Program.Frames(9f);
 		string screen = Finish();
 		Assert.StartsWith("screen: UI_LevelFinished UI_RotatingBG \"Next Level\" FinishedSmoothie |", screen);
 		Assert.Equal(2, PlayerPrefs.GetInt("Game_LevelsUnlocked"));
