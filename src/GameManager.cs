@@ -105,9 +105,9 @@ public class GameManager : MonoBehaviour
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			RaycastHit hitInfo;
 			// Tapping a finished smoothie only hides it and plays a sound.
-			if (Physics.Raycast(ray, out hitInfo, 500f) && ((Component)hitInfo.transform).CompareTag("FinishedSmoothie"))
+			if (Physics.Raycast(ray, out hitInfo, 500f) && hitInfo.transform.CompareTag("FinishedSmoothie"))
 			{
-				((Component)hitInfo.transform).gameObject.SetActive(false);
+				hitInfo.transform.gameObject.SetActive(false);
 				SM.BuyitemSound();
 			}
 		}

@@ -21,7 +21,7 @@ public class Game_LevelButton : MonoBehaviour
 	{
 		// The level number is read from the object's name; with several digit groups the last one
 		// wins, and with none Num stays 0.
-		string[] array = Regex.Split(((Component)base.transform).name, "\\D+");
+		string[] array = Regex.Split(base.transform.name, "\\D+");
 		string[] array2 = array;
 		foreach (string p in array2)
 		{
@@ -32,7 +32,7 @@ public class Game_LevelButton : MonoBehaviour
 		// Levels are 1-based here; Game_LevelsUnlocked holds the highest playable level number.
 		if (Num <= PlayerPrefs.GetInt("Game_LevelsUnlocked"))
 		{
-			((Component)base.transform.Find("LevelLock")).gameObject.SetActive(false);
+			base.transform.Find("LevelLock").gameObject.SetActive(false);
 		}
 	}
 

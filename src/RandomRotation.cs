@@ -9,7 +9,7 @@ public class RandomRotation : MonoBehaviour
 	private void Awake()
 	{
 		StartPos = base.transform.localPosition;
-		TreeList = ((Component)base.transform).GetComponentsInChildren<Transform>();
+		TreeList = base.transform.GetComponentsInChildren<Transform>();
 		Rot();
 	}
 
@@ -19,11 +19,11 @@ public class RandomRotation : MonoBehaviour
 		// toggled and one is picked.
 		for (int i = 1; i < TreeList.Length; i++)
 		{
-			((Component)TreeList[i]).gameObject.SetActive(false);
+			TreeList[i].gameObject.SetActive(false);
 		}
-		((Component)TreeList[Random.Range(1, TreeList.Length)]).gameObject.SetActive(true);
+		TreeList[Random.Range(1, TreeList.Length)].gameObject.SetActive(true);
 		base.transform.eulerAngles = new Vector3(base.transform.eulerAngles.x, Random.Range(0, 360), base.transform.eulerAngles.z);
 		// The int Range excludes its maximum, so offsets are only -1 or 0.
-		base.transform.localPosition = new Vector3(StartPos.x + (float)Random.Range(-1, 1), StartPos.y, StartPos.z + (float)Random.Range(-1, 1));
+		base.transform.localPosition = new Vector3(StartPos.x + Random.Range(-1, 1), StartPos.y, StartPos.z + Random.Range(-1, 1));
 	}
 }

@@ -50,7 +50,7 @@ public class ScreenFader : MonoBehaviour
 		FadingOut = false;
 		FadingInDone = false;
 		FadingOutDone = false;
-		((Behaviour)Fader).enabled = true;
+		Fader.enabled = true;
 		base.enabled = true;
 	}
 
@@ -60,7 +60,7 @@ public class ScreenFader : MonoBehaviour
 		FadingOut = true;
 		FadingInDone = false;
 		FadingOutDone = false;
-		((Behaviour)Fader).enabled = true;
+		Fader.enabled = true;
 		base.enabled = true;
 	}
 
@@ -72,7 +72,7 @@ public class ScreenFader : MonoBehaviour
 		FadingOutDone = true;
 		FadingIn = false;
 		FadingOut = false;
-		((Behaviour)Fader).enabled = false;
+		Fader.enabled = false;
 		base.enabled = false;
 	}
 
@@ -95,7 +95,7 @@ public class ScreenFader : MonoBehaviour
 			FadingOutDone = true;
 			FadingIn = false;
 			FadingOut = false;
-			((Behaviour)Fader).enabled = false;
+			Fader.enabled = false;
 			base.enabled = false;
 		}
 		// The fader image stays enabled after fading in so the screen stays covered until a

@@ -177,7 +177,7 @@ public class SmoothieManager : MonoBehaviour
 		{
 			color += color2;
 		}
-		color /= (float)aColors.Length;
+		color /= aColors.Length;
 		return color;
 	}
 
