@@ -499,15 +499,15 @@ public class GameManager : MonoBehaviour
 			}
 		}
 		// The "new skins" hint hides only once every skin index is unlocked.
-		bool flag = true;
+		bool allSkinsUnlocked = true;
 		for (int i = 0; i < VendingMachineMaterials.Length; i++)
 		{
 			if (PlayerPrefs.GetInt("VendingMachineSkin_" + i + "_Unlocked") == 0)
 			{
-				flag = false;
+				allSkinsUnlocked = false;
 			}
 		}
-		if (flag)
+		if (allSkinsUnlocked)
 		{
 			NewSkinsTextObject.SetActive(false);
 		}
@@ -536,33 +536,32 @@ public class GameManager : MonoBehaviour
 	/// Formats cents as two-digit units; for example 1234 gives "$:12,34" and 5 gives "$:00,05".
 	/// Units of 100 or more print all digits.
 	/// </summary>
-	public string CentsToString(int num)
+	public string CentsToString(int cents)
 	{
-		int num2 = num;
-		int num3 = 0;
-		while (num2 >= 100)
+		int units = 0;
+		while (cents >= 100)
 		{
-			num2 -= 100;
-			num3++;
+			cents -= 100;
+			units++;
 		}
-		string text2 = num3.ToString();
-		string text3 = num2.ToString();
-		if (num3 < 10)
+		string unitsText = units.ToString();
+		string centsText = cents.ToString();
+		if (units < 10)
 		{
-			text2 = "0" + num3;
+			unitsText = "0" + units;
 		}
-		if (num3 <= 0)
+		if (units <= 0)
 		{
-			text2 = "00";
+			unitsText = "00";
 		}
-		if (num2 < 10)
+		if (cents < 10)
 		{
-			text3 = "0" + num2;
+			centsText = "0" + cents;
 		}
-		if (num2 <= 0)
+		if (cents <= 0)
 		{
-			text3 = "00";
+			centsText = "00";
 		}
-		return "$:" + text2 + "," + text3;
+		return "$:" + unitsText + "," + centsText;
 	}
 }

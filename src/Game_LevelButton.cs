@@ -21,13 +21,10 @@ public class Game_LevelButton : MonoBehaviour
 	{
 		// The level number is read from the object's name; with several digit groups the last one
 		// wins, and with none Num stays 0.
-		string[] array = Regex.Split(base.transform.name, "\\D+");
-		string[] array2 = array;
-		foreach (string p in array2)
+		string[] parts = Regex.Split(base.transform.name, "\\D+");
+		foreach (string part in parts)
 		{
-			if (int.TryParse(p, out Num))
-			{
-			}
+			int.TryParse(part, out Num);
 		}
 		// Levels are 1-based here; Game_LevelsUnlocked holds the highest playable level number.
 		if (Num <= PlayerPrefs.GetInt("Game_LevelsUnlocked"))

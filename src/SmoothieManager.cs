@@ -49,8 +49,8 @@ public class SmoothieManager : MonoBehaviour
 		ResetSmoothie();
 		// Orders hold 2 to 10 fruits; Random.Range with ints excludes the maximum, and duplicates
 		// are allowed.
-		int num = UnityEngine.Random.Range(2, 11);
-		for (int i = 0; i < num; i++)
+		int fruitCount = UnityEngine.Random.Range(2, 11);
+		for (int i = 0; i < fruitCount; i++)
 		{
 			SmoothieOrder.Add((Fruits)UnityEngine.Random.Range(0, Enum.GetValues(typeof(Fruits)).Length));
 		}
@@ -93,18 +93,18 @@ public class SmoothieManager : MonoBehaviour
 		}
 		SmoothieMat.color = new Color(CurrentSmoothieColor.r, CurrentSmoothieColor.g, CurrentSmoothieColor.b, 0.8f);
 		FruitsInSmoothie.Add((Fruits)Fruit);
-		bool flag = false;
+		bool required = false;
 		// Removes one matching entry, so an order needing two apples needs two apple drops.
 		for (int i = 0; i < SmoothieRequriedFruits.Count; i++)
 		{
 			if ((int)SmoothieRequriedFruits[i] == Fruit)
 			{
-				flag = true;
+				required = true;
 				SmoothieRequriedFruits.RemoveAt(i);
 				break;
 			}
 		}
-		if (!flag)
+		if (!required)
 		{
 			Debug.Log("Wrong Smoothie ingredient!");
 			// Any fruit not still required fails the level at once.
@@ -130,11 +130,11 @@ public class SmoothieManager : MonoBehaviour
 			return;
 		}
 		// Fruit indexes UsedFruits directly and must match the Fruits order.
-		GameObject obj = (GameObject)UnityEngine.Object.Instantiate(UsedFruits[Fruit], FruitSpawn.position, UsedFruits[Fruit].transform.rotation);
-		FruitDrop component = obj.GetComponent<FruitDrop>();
-		component.FruitID = Fruit;
-		component.enabled = true;
-		component.GM = GM;
+		GameObject fruitCopy = (GameObject)UnityEngine.Object.Instantiate(UsedFruits[Fruit], FruitSpawn.position, UsedFruits[Fruit].transform.rotation);
+		FruitDrop drop = fruitCopy.GetComponent<FruitDrop>();
+		drop.FruitID = Fruit;
+		drop.enabled = true;
+		drop.GM = GM;
 		CanAddFruit = false;
 	}
 
@@ -173,9 +173,9 @@ public class SmoothieManager : MonoBehaviour
 	public static Color CombineColors(params Color[] aColors)
 	{
 		Color color = new Color(0f, 0f, 0f, 0f);
-		foreach (Color color2 in aColors)
+		foreach (Color aColor in aColors)
 		{
-			color += color2;
+			color += aColor;
 		}
 		color /= aColors.Length;
 		return color;
