@@ -66,27 +66,27 @@ public class SmoothieManager : MonoBehaviour
 		GM.SM.BlendSound();
 		// Fruit numbers follow the Fruits enum order; each fruit averages its color into the
 		// current one.
-		if (Fruit == 0)
+		if (Fruit == (int)Fruits.Melon)
 		{
 			CurrentSmoothieColor = CombineColors(CurrentSmoothieColor, Color.red);
 		}
-		if (Fruit == 1)
+		if (Fruit == (int)Fruits.Apple)
 		{
 			CurrentSmoothieColor = CombineColors(CurrentSmoothieColor, Color.green);
 		}
-		if (Fruit == 4)
+		if (Fruit == (int)Fruits.Banana)
 		{
 			CurrentSmoothieColor = CombineColors(CurrentSmoothieColor, Color.yellow);
 		}
-		if (Fruit == 5)
+		if (Fruit == (int)Fruits.Kiwi)
 		{
 			CurrentSmoothieColor = CombineColors(CurrentSmoothieColor, Color.green);
 		}
-		if (Fruit == 3)
+		if (Fruit == (int)Fruits.Lemon)
 		{
 			CurrentSmoothieColor = CombineColors(CurrentSmoothieColor, Color.yellow);
 		}
-		if (Fruit == 2)
+		if (Fruit == (int)Fruits.Orange)
 		{
 			// Orange from 0 to 255 components, converted to the 0 to 1 range.
 			CurrentSmoothieColor = CombineColors(CurrentSmoothieColor, Convert(255f, 165f, 0f));
